@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class OnStartEnableMouse : MonoBehaviour {
+	
+	void Start () 
+	{
+	}
+	
+}

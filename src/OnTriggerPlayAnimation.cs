@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class OnTriggerPlayAnimation : MonoBehaviour 
+{
+	/// <summary>
+	/// A negative speed plays the default clip backwards, so -1 reverses it at normal rate.
+	/// </summary>
+	public float 		Speed = -1;
+	public GameObject 	ObjectWithAnimation;
+	public AudioClip    HitSound;
+
+	void OnTriggerEnter (Collider col) 
+	{
+
+		if (col.gameObject.tag == "Player")
+		{
+			RaceTimer.PopUpHit();
+			ObjectWithAnimation.animation[ObjectWithAnimation.animation.clip.name].speed = Speed;
+			ObjectWithAnimation.animation.Play();
+			
+			if(HitSound != null && audio != null)
+			{
+			   audio.PlayOneShot(HitSound);
+			}	
+			InstructorSounds.Instance().PlayCardBoardHit();
+		}
+	}
+}

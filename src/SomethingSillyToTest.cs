@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class SomethingSillyToTest : MonoBehaviour 
+{
+	float time = Time.time;
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		// Whole seconds elapsed are shown, so 3.7 seconds displays as 3.
+		guiText.text = ((int)(Time.time - time)).ToString();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Terrain values.
+/// </summary>
+public class TerrainValues : MonoBehaviour 
+{
+}
