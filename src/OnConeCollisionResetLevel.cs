@@ -25,7 +25,7 @@ public class OnConeCollisionResetLevel : MonoBehaviour
             {
                 swtch.HitCone();
             }
-            // Count is never raised here, so with a threshold of 1 the level does not reload.
+            ++Count;
             if (Count >= ConesHitBeforeLevelResets)
             {
                 // The correct-round count is saved before the reload because Awake restores it

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 public static class StatStoring 
 {
+	public enum MetricType { NEW_PLAYER = 0, ACHIEVEMENT_UNLOCK }
 	
 	/// <summary>
 	/// Must be run as a coroutine because it yields on the web request. Nothing is sent when the
