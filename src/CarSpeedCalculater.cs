@@ -34,13 +34,13 @@ public class CarSpeedCalculater : MonoBehaviour
         {
             CI = CurrentInfringement.Speeding;
         }
-        else if( speedMPH < MinSpeed )
-        {
-            CI = CurrentInfringement.TooSlow;
-        }
         else if( speedMPH < 0.2  )
         {
             CI = CurrentInfringement.Stopped;
+        }
+        else if( speedMPH < MinSpeed )
+        {
+            CI = CurrentInfringement.TooSlow;
         }
         else
         {

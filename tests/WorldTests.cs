@@ -1,0 +1,306 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+
+public class WorldTests
+{
+	static Vector3 V(float x, float z) { return new Vector3(x, 0, z); }
+
+	static PiecewiseBezier Curve(GameObject go, params Vector3[] p)
+	{
+		return go.Add<PiecewiseBezier>(b => b.bezierPoints = new[] { new PiecewiseBezier.BezierCurve { startPoint = p[0], startControl = p[1], endControl = p[2], endPoint = p[3] } });
+	}
+
+	// A near-straight 30 m lane along z, driven at 10 m/s.
+	static BezierNode Lane()
+	{
+		GameObject go = Scene.Make("lane");
+		PiecewiseBezier p = Curve(go, V(0, 0), V(0, 10), V(0.01f, 20), V(0, 30));
+		return go.Add<BezierNode>(n => { n.path = p; n.desiredCarSpeedMPH = 22.37f; });
+	}
+
+	static GameObject Car(BezierNode lane, float z)
+	{
+		GameObject car = Scene.Make("car", "Car");
+		car.transform.position = V(0, z);
+		car.Add<CarAI>(c => { c.path = lane.path; c.curLane = lane; });
+		return car;
+	}
+
+	static TrafficLight Light(TrafficLightState.LightState s)
+	{
+		GameObject go = Scene.Make("light");
+		go.Add<MeshRenderer>();
+		return go.Add<TrafficLight>(l => { l.initialState = s; l.greenDuration = 2; l.yellowDuration = 1; l.redDuration = 3; l.greenMaterial = new Material(); });
+	}
+
+	[Fact]
+	public void Job18_Traffic_CarWaitsAtRedLightThenDrivesOnGreen()
+	{
+		Scene.Fresh();
+		TrafficLight light = Light(TrafficLightState.LightState.Red);
+		BezierNode lane = Lane();
+		GameObject node = Scene.Make("node");
+		node.Add<IntersectionNode>(n => { n.trafficLight = light; n.lane1 = lane; });
+		GameObject car = Car(lane, 10);
+		Scene.Activate(light.gameObject, lane.gameObject, node, car);
+		EngineLoop.Run(1.9f);
+		Assert.InRange(car.transform.position.z, 26.5f, 28f);
+		EngineLoop.Run(1f);
+		Assert.InRange(car.transform.position.z, 29.9f, 30.1f);
+	}
+
+	[Fact]
+	public void Job19_Pedestrians_PersonWaitsAtCornerUntilGreenThenCrosses()
+	{
+		Scene.Fresh();
+		TrafficLight light = Light(TrafficLightState.LightState.Red);
+		GameObject a = Scene.Make("a"), b = Scene.Make("b"), person = Scene.Make("p", "Person");
+		a.transform.position = V(0, 3);
+		b.transform.position = V(3, 3);
+		IntersectionCorners cb = b.Add<IntersectionCorners>();
+		a.Add<IntersectionCorners>(c => { c.light = light; c.possibleRoutes = new[] { cb }; });
+		person.Add<PersonMove>(m => m.initialNode = a);
+		Scene.Activate(light.gameObject, a, b, person);
+		EngineLoop.Run(1.5f);
+		a.SendMessage("OnTriggerEnter", Scene.Hit(person));
+		EngineLoop.Run(0.4f);
+		Assert.True((person.transform.position - a.transform.position).magnitude < 0.2f);
+		EngineLoop.Run(1.5f);
+		Assert.True((person.transform.position - b.transform.position).magnitude < 0.2f);
+	}
+
+	[Fact]
+	public void Job21_Scenery_HeadlightsToggleOnLAndRainEndsForPlayer()
+	{
+		Scene.Fresh();
+		GameObject car = Scene.Make("car", "Player"), r1 = Scene.Make("r"), r2 = Scene.Make("r"), r3 = Scene.Make("r"), end = Scene.Make("end");
+		Material on = new Material(), off = new Material();
+		car.Add<MeshRenderer>();
+		car.Add<HeadlightController>(h => { h.lightOn = on; h.lightOff = off; });
+		end.Add<EndRainParticles>(e => { e.rainParticle1 = r1; e.rainParticle2 = r2; e.rainTexture = r3; });
+		Scene.Activate(car, r1, r2, r3, end);
+		EngineLoop.PressKey(KeyCode.L);
+		EngineLoop.RunFrame(0.02f);
+		Assert.Same(on, car.renderer.material);
+		EngineLoop.PressKey(KeyCode.L);
+		EngineLoop.RunFrame(0.02f);
+		Assert.Same(off, car.renderer.material);
+		end.SendMessage("OnTriggerEnter", Scene.Hit(car));
+		Assert.False(r1.active || r2.active || r3.active);
+	}
+
+	[Fact]
+	public void Job23_MenuButtons_ButtonDisablesMenuCollidersAndBackRestores()
+	{
+		Scene.Fresh();
+		GameObject menu = Scene.Make("menu"), other = Scene.Make("other"), go = Scene.Make("go"), back = Scene.Make("back");
+		BoxCollider box = other.Add<BoxCollider>();
+		menu.Add<MenuManager>(m => m.ToDisable = new[] { other });
+		go.Add<MenuButton>();
+		back.Add<MenuButton>(m => m.IsBackButton = true);
+		Scene.Activate(menu, other, go, back);
+		go.SendMessage("OnClick");
+		Assert.False(box.enabled);
+		back.SendMessage("OnClick");
+		Assert.True(box.enabled);
+	}
+
+	[Fact]
+	public void Job26_TimeAndVersion_SavesLabelVersionAndFreezesThenRestoresTime()
+	{
+		Scene.Fresh();
+		GameObject v = Scene.Make("v"), stop = Scene.Make("stop"), reset = Scene.Make("reset");
+		v.Add<UILabel>(l => l.text = "2.1");
+		v.Add<OnAwakeSaveVersion>();
+		stop.Add<StopTime>();
+		reset.Add<ResetTimeScale>();
+		Scene.Activate(v, stop);
+		Assert.Equal("2.1", PlayerPrefs.GetString("VersionNumber"));
+		EngineLoop.RunFrame(0.02f);
+		Assert.Equal(0f, Time.timeScale);
+		Scene.Activate(reset);
+		EngineLoop.RunFrame(0.02f);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void Job27_CarSetup_AppliesSettingsToCarAndStopsItsSounds()
+	{
+		Scene.Fresh();
+		GameObject car = Scene.Make("car", "Player"), body = Scene.Make("body", "Untagged", car), fail = Scene.Make("fail"), setup = Scene.Make("setup");
+		CarControl control = car.Add<CarControl>();
+		CollisionCounter cc = car.Add<CollisionCounter>();
+		AudioSource engine = car.Add<AudioSource>();
+		CarSettings settings = car.Add<CarSettings>();
+		OnCollisionBringUpFailMenu total = body.Add<OnCollisionBringUpFailMenu>();
+		StopAllCarSounds stop = car.Add<StopAllCarSounds>(s => { s.sounds = car.Add<CarSounds>(); s.carSoundSources = new[] { engine }; });
+		CarSetup cs = setup.Add<CarSetup>(s => { s.MaxSpeed = 80; s.NumConeHitsAllowedBeforeFail = 3; s.CanFailOnHitNumberOfCones = true; s.Volume = 0.4f; s.FailMenu = s.TotalledMenu = fail; s.ESPLevel = 2; });
+		Scene.Activate(car, body, setup);
+		cs.DoSetup(car);
+		Assert.Equal(80f, control.maxSpeed);
+		Assert.True(cc.CanFail && cc.NumHitsAllowed == 3 && cc.FailMenu == fail && total.TotalledMenu == fail);
+		Assert.Equal(0.4f, engine.volume);
+		Assert.Equal(2f, settings.espLevel);
+		stop.StopIt();
+		Assert.False(stop.sounds.enabled || engine.enabled);
+	}
+
+	// Metrics: a stand-in server on a loopback port, reached as the HTTP proxy; it answers a new device id and a tab.
+	static List<string> posts = new List<string>();
+
+	static void WithServer(bool up, Action body)
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		posts.Clear();
+		if (!up) l.Stop();
+		else Task.Run(() => { try { for (;;) using (TcpClient c = l.AcceptTcpClient()) Answer(c.GetStream()); } catch (Exception) { } });
+		IWebProxy old = HttpClient.DefaultProxy;
+		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
+		try { body(); }
+		finally { HttpClient.DefaultProxy = old; l.Stop(); Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
+	}
+
+	static void Answer(Stream s)
+	{
+		StreamReader r = new StreamReader(s);
+		int len = 0;
+		for (string h; (h = r.ReadLine()) != "";)
+			if (h.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)) len = int.Parse(h.Substring(15));
+		char[] form = new char[len];
+		r.ReadBlock(form, 0, len);
+		lock (posts) posts.Add(new string(form));
+		string id = posts.Count + "\t";
+		byte[] a = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nConnection: close\r\nContent-Length: " + id.Length + "\r\n\r\n" + id);
+		s.Write(a, 0, a.Length);
+	}
+
+	static void Send()
+	{
+		IEnumerator e = StatStoring.SaveMetrics("Award", 1, 1);
+		while (e.MoveNext()) { }
+	}
+
+	[Fact]
+	public void Job28_Metrics_NewPlayerReportedAndDeviceIdStored()
+	{
+		Scene.Fresh();
+		WithServer(true, () =>
+		{
+			Scene.Make("tracker").Add<PlayerTracker>().gameObject.active = true;
+			EngineLoop.RunFrame(0.02f);
+		});
+		Assert.Equal("1", PlayerPrefs.GetString("did"));
+		Assert.Contains("name=New+Player", posts[0]);
+	}
+
+	[Fact]
+	public void StatStoring_DidStoredOnlyFirstTime_ErrorLoggedWithoutServer_NothingSentWhenUnreachable()
+	{
+		Scene.Fresh();
+		WithServer(true, () => { Send(); Send(); });
+		Assert.Equal("1", PlayerPrefs.GetString("did"));
+		Assert.StartsWith("did=1&", posts[1]);
+		PlayerPrefs.DeleteAll();
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { WithServer(false, Send); }
+		finally { Console.SetOut(console); }
+		Assert.Contains("www error", log.ToString());
+		Assert.False(PlayerPrefs.HasKey("did"));
+		WithServer(true, () => { Application.internetReachability = NetworkReachability.NotReachable; Send(); });
+		Assert.Empty(posts);
+	}
+
+	[Fact]
+	public void TrafficLightState_CyclesGreenYellowRed_FromEachStartingState()
+	{
+		Scene.Fresh();
+		TrafficLight g = Light(TrafficLightState.LightState.Green), r = Light(TrafficLightState.LightState.Red), y = Light(TrafficLightState.LightState.Yellow);
+		Scene.Activate(g.gameObject, r.gameObject, y.gameObject);
+		string seen = "";
+		for (int i = 0; i < 12; i++)
+		{
+			EngineLoop.RunFrame(0.5f);
+			foreach (TrafficLight l in new[] { g, r, y }) seen += "GYR"[l.GetState()];
+		}
+		Assert.Equal("GRY GRR GRR YGR YGR RGR RGR RYG RYG RRG RRG GRY".Replace(" ", ""), seen);
+		Assert.Same(g.greenMaterial, g.renderer.material);
+	}
+
+	[Fact]
+	public void FourWayStop_ReleasesOneCarAtATime_OnlyOnReleasedCarsExit()
+	{
+		Scene.Fresh();
+		GameObject stop = Scene.Make("stop", "Intersection");
+		FourWayStopManager m = stop.Add<FourWayStopManager>();
+		BezierNode lane = Lane();
+		GameObject a = Car(lane, 0), b = Car(lane, 0), c = Scene.Make("c");
+		GameObject[] sensors = { Scene.Make("s", "Untagged", a), Scene.Make("s", "Untagged", b), Scene.Make("s", "Untagged", c) };
+		foreach (GameObject s in sensors) s.Add<IntersectionManagerOnCar>();
+		Scene.Activate(stop, lane.gameObject, a, b, c);
+		Scene.Activate(sensors);
+		EngineLoop.RunFrame(0.02f);
+		Collider hit = Scene.Hit(stop);
+		sensors[0].SendMessage("OnTriggerEnter", hit);
+		EngineLoop.RunFrame(0.02f);
+		sensors[1].SendMessage("OnTriggerEnter", hit);
+		EngineLoop.RunFrame(0.02f);
+		float bz = b.transform.position.z;
+		sensors[2].SendMessage("OnTriggerExit", hit);
+		EngineLoop.Run(0.5f);
+		Assert.Equal(bz, b.transform.position.z);
+		Assert.True(a.transform.position.z > bz + 4);
+		sensors[0].SendMessage("OnTriggerExit", hit);
+		EngineLoop.Run(0.5f);
+		Assert.True(b.transform.position.z > bz + 4);
+		Assert.True(m.mWaitingForCar);
+	}
+
+	[Fact]
+	public void PiecewiseBezier_SamplesAndFindsClosestPoint_ZeroOutOfRange()
+	{
+		Scene.Fresh();
+		GameObject go = Scene.Make("path");
+		go.transform.position = new Vector3(0, 2, 0);
+		PiecewiseBezier p = Curve(go, V(0, 0), V(0, 2), V(2, 2), V(2, 0));
+		Scene.Activate(go);
+		Assert.Equal(new Vector3(1, 2, 1.5f), p.SamplePoint(0, 0.5f));
+		Assert.Equal(new Vector3(0.3125f, 2, 1.125f), p.SamplePoint(0, 0.25f));
+		Assert.InRange(p.ClosestPoint(0, new Vector3(-0.0875f, 7, 1.425f)), 0.249f, 0.251f);
+		Assert.Equal(1f, p.ClosestPoint(0, V(3, -1)));
+		Assert.Equal(Vector3.zero, p.SamplePoint(1, 0.5f));
+		Assert.Equal(0f, p.ClosestPoint(-1, V(3, -1)));
+	}
+
+	[Fact]
+	public void MusicCheckBox_TogglesMusicAndMark_IgnoresOddSavedValue()
+	{
+		Scene.Fresh();
+		GameObject music = Scene.Make("music"), mark = Scene.Make("x"), box = Scene.Make("box");
+		AudioSource a = music.Add<AudioSource>(s => s.clip = Scene.Clip("song", 100));
+		box.Add<MusicCheckBox>(c => { c.MusicInThisScene = a; c.XMark = mark; });
+		Scene.Activate(music, mark, box);
+		a.Play();
+		EngineLoop.RunFrame(0.02f);
+		Assert.False(mark.active);
+		box.SendMessage("OnClick");
+		Assert.True(!a.isPlaying && mark.active && PlayerPrefs.GetInt("MusicStatus") == 0);
+		box.SendMessage("OnClick");
+		Assert.True(a.isPlaying && !mark.active && PlayerPrefs.GetInt("MusicStatus") == 1);
+		PlayerPrefs.SetInt("MusicStatus", 2);
+		box.SendMessage("OnClick");
+		Assert.True(a.isPlaying && !mark.active && PlayerPrefs.GetInt("MusicStatus") == 2);
+	}
+}
