@@ -221,25 +221,14 @@ public class CabinTests
 	public void Achievements_RadioOnInSensoryOverload_UnlocksFirstRadioAward()
 	{
 		Scene.Fresh("Final_Sensory Overload");
-		Application.internetReachability = NetworkReachability.NotReachable;
-		GameObject pop = Scene.Make("pop"), show = Scene.Make("show"), ach = Scene.Make("ach");
-		UILabel name = pop.Add<UILabel>(), other = pop.Add<UILabel>();
-		show.Add<ShowAchivement>(a => { a.PopUp = pop; a.NameLabel = name; a.DescriptionLabel = a.PointsLabel = other; });
-		ach.Add<Achievements>(a =>
-		{
-			foreach (var f in typeof(Achievements).GetFields())
-				if (f.GetValue(a) is Achieve x) x.achievementName = f.Name;
-			for (int k = 0; k < 3; k++) a.SkidOverals.Add(new SkidOverallAcheivement { achievementName = "skid" + k });
-			a.soRadio1.pointWorth = 25;
-		});
+		Scene.Awards(set: a => a.soRadio1.pointWorth = 25);
 		AudioSource radio = Radio();
-		Scene.Activate(pop, show, ach, radio.gameObject);
+		Scene.Activate(radio.gameObject);
 		EngineLoop.PressKey(KeyCode.R);
 		EngineLoop.RunFrame(0.1f);
-		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Assert.Equal(25, PlayerPrefs.GetInt("soRadio1"));
 		Assert.Equal(25, Achievements.Instance().GetPoints());
-		Assert.Equal("soRadio1", name.text);
+		Assert.Equal("soRadio1", ShowAchivement.Instance().NameLabel.text);
 		Assert.False(PlayerPrefs.HasKey("soRadio3"));
 	}
 }

@@ -2,31 +2,20 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class CourseTests : System.IDisposable
+public class CourseTests
 {
 	const string VHI = "Final_Vehicle Handling Instruction", SO = "Final_Sensory Overload";
 	ShowAchivement show;
 	Collider car;
 	GameObject[] cps;
 
-	public CourseTests() { Application.internetReachability = NetworkReachability.NotReachable; }
-	public void Dispose() { Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
 
 	// Achievements with its pop-up; each award named after its field. `reload` starts a new scene keeping PlayerPrefs.
 	Achievements Ach(string reload = null, int pts = 10)
 	{
 		if (reload != null) EngineLoop.Reset(reload);
-		var s = Scene.Make("show");
-		var pop = Scene.Make("pop", parent: s);
-		show = s.Add<ShowAchivement>(c => { c.PopUp = pop; c.NameLabel = pop.Add<UILabel>(); c.DescriptionLabel = pop.Add<UILabel>(); c.PointsLabel = pop.Add<UILabel>(); });
-		var go = Scene.Make("ach");
-		var a = go.Add<Achievements>(c =>
-		{
-			foreach (var f in typeof(Achievements).GetFields())
-				if (f.GetValue(c) is Achieve x) { x.achievementName = f.Name; x.pointWorth = pts; }
-			for (int i = 1; i < 4; i++) c.SkidOverals.Add(new SkidOverallAcheivement { achievementName = "Skid" + i, numberToUnlock = 5 * i, pointWorth = pts });
-		});
-		Scene.Activate(s, go);
+		var a = Scene.Awards(pts);
+		show = ShowAchivement.Instance();
 		return a;
 	}
 

@@ -393,4 +393,145 @@ public class DrivingTests
 		Assert.False((bool)root);
 		Assert.Equal("Back", Application.loadedLevelName);
 	}
+
+	static void Ach(string level)
+	{
+		Scene.Fresh(level);
+		Scene.Awards();
+	}
+
+	static void Safe(Action t)
+	{
+		try { t(); }
+		finally { CarMain.AllowInput = CarMainDrunkDriving.AllowInput = true; }
+	}
+
+	[Fact]
+	public void Totalled_OnlyLowHitTotals_InputOffFreezeAfterDelay_RestoredOnDestroy() => Safe(() =>
+	{
+		Ach("");
+		ParticleSystem ps = Player().Add<ParticleSystem>(x => x.enableEmission = false);
+		GameObject body = Scene.Make("B", "Untagged", car), menu = M();
+		menu.Add<TotalledMenuOnEnable>();
+		body.Add<OnCollisionBringUpFailMenu>(x => x.TotalledMenu = menu);
+		Scene.Activate(car, body);
+		body.SendMessage("OnTriggerEnter", Scene.Hit(M()));
+		Assert.False(menu.active);
+		body.transform.position = new Vector3(0, -1, 0);
+		body.SendMessage("OnTriggerEnter", Scene.Hit(M()));
+		Assert.True(menu.active && ps.enableEmission && !CarMain.AllowInput && !CarMainDrunkDriving.AllowInput);
+		Assert.True(PlayerPrefs.HasKey("Total"));
+		EngineLoop.Run(2f, 0.5f);
+		Assert.Equal(1f, Time.timeScale);
+		EngineLoop.RunFrame(0.5f);
+		Assert.Equal(0f, Time.timeScale);
+		UnityEngine.Object.Destroy(menu);
+		EngineLoop.RunFrame(0.5f);
+		Assert.True(CarMain.AllowInput && CarMainDrunkDriving.AllowInput && Time.timeScale == 1f);
+	});
+
+	static void Through(StopSign s)
+	{
+		Enter(s);
+		s.SendMessage("OnTriggerStay", Scene.Hit(car));
+		s.SendMessage("OnTriggerExit", Scene.Hit(car));
+	}
+
+	[Fact]
+	public void StopSign_PerfectStopAwarded_DrunkRunAwardsMissedStop() => Safe(() =>
+	{
+		Ach("Final_Vehicle Handling Instruction");
+		Player().active = true;
+		StopSign s = On<StopSign>();
+		EngineLoop.RunFrame(0.02f);
+		int fails = NumStopFailsLevelReset.NumFails;
+		Through(s);
+		Assert.True(PlayerPrefs.HasKey("vhiPerfectStop"));
+		Assert.Equal(fails, NumStopFailsLevelReset.NumFails);
+		Ach("Final_Impaired Driving");
+		Voice(v => v.isDunkDriving = true);
+		Player().active = true;
+		s = On<StopSign>();
+		EngineLoop.RunFrame(0.02f);
+		car.rigidbody.velocity = Vector3.forward * 9;
+		Through(s);
+		Assert.True(PlayerPrefs.HasKey("idMissedStop"));
+	});
+
+	[Fact]
+	public void Cones_DrunkLineFromDrunkPool_TenthConeAwarded() => Safe(() =>
+	{
+		Ach("Final_Impaired Driving");
+		On<FadeStage>();
+		InstructorSounds i = Voice(v => { v.isDunkDriving = true; v.drunkCones.Add(new DrunkPoolSounds { coneHitNumber = 1, drunkConeSounds = { Scene.Clip("drunk") } }); });
+		Player().Add<CollisionCounter>(c => c.ObjectTag = "Cone");
+		car.active = true;
+		EngineLoop.RunFrame(0.02f);
+		for (int n = 1; n <= 10; n++)
+		{
+			Assert.False(PlayerPrefs.HasKey("idCones10"));
+			car.SendMessage("OnCollisionEnter", new Collision(Scene.Hit(On<ConeHasBeenHit>("Cone").gameObject), Vector3.zero));
+			if (n == 1) Assert.Equal("drunk", Said(i));
+		}
+		Assert.True(PlayerPrefs.HasKey("idCones10"));
+	});
+
+	[Fact]
+	public void PopUps_BoardRisesThenDropsWhenHit_TenthBoardAwarded() => Safe(() =>
+	{
+		Ach("Final_Accident Avoidance");
+		Voice(null);
+		Animation an = On<Animation>(set: a => a.AddClip(a.clip = new AnimationClip("Take 001", 1.2f), "Take 001"));
+		PopUpAnimation p = On<PopUpAnimation>(set: x => x.thePopUp = an.gameObject);
+		EngineLoop.RunFrame(0.02f);
+		Assert.True(an.isPlaying && an["Take 001"].speed == 0.6f && an["Take 001"].wrapMode == WrapMode.Once);
+		EngineLoop.Run(2.1f);
+		Assert.False(an.isPlaying);
+		p.SendMessage("OnTriggerEnter");
+		Assert.True(an.isPlaying);
+		Assert.Equal(-0.6f, an["Take 001"].speed);
+		Player().active = true;
+		OnTriggerPlayAnimation b = On<OnTriggerPlayAnimation>(set: x => x.ObjectWithAnimation = an.gameObject);
+		RaceTimer.PopUpsHit = 8;
+		Enter(b);
+		Assert.False(PlayerPrefs.HasKey("aaHit10"));
+		Enter(b);
+		Assert.True(PlayerPrefs.HasKey("aaHit10"));
+	});
+
+	[Fact]
+	public void ArrowMonitor_PathOfLitSign_LeftWins_NoneKeepsLast()
+	{
+		Scene.Fresh();
+		Lamps(4);
+		On<ArrowMonitor>(set: a => { a.rightPathTrigger = g[0]; a.leftPathTrigger = g[1]; a.leftSign = g[2]; a.rightSign = g[3]; });
+		// left sign, right sign lit -> right path, left path on
+		foreach (string s in new[] { "0110", "1101", "0001" })
+		{
+			g[2].active = s[0] == '1';
+			g[3].active = s[1] == '1';
+			EngineLoop.RunFrame(0.02f);
+			Assert.Equal(s.Substring(2), (g[0].active ? "1" : "0") + (g[1].active ? "1" : "0"));
+		}
+	}
+
+	[Fact]
+	public void MinSpeed_SpeedUpOnlyAfterMinimumReachedAndNotStopping()
+	{
+		Scene.Fresh();
+		InstructorSounds i = Voice(v => v.speedUpInstructorAudio.Add(Scene.Clip("up")));
+		MinSpeed m = Player().Add<MinSpeed>();
+		car.active = true;
+		EngineLoop.Run(1f);
+		Assert.Null(Said(i));
+		car.rigidbody.velocity = Vector3.forward * 5;
+		EngineLoop.RunFrame(0.02f);
+		m.SetStopping(true);
+		car.rigidbody.velocity = Vector3.forward;
+		EngineLoop.Run(1f);
+		Assert.Null(Said(i));
+		m.SetStopping(false);
+		EngineLoop.RunFrame(0.02f);
+		Assert.Equal("up", Said(i));
+	}
 }

@@ -12,6 +12,7 @@ static class Scene
 	public static void Fresh(string level = "")
 	{
 		System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:9");
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		EngineLoop.Reset(level);
 		PlayerPrefs.DeleteAll();
 	}
@@ -24,6 +25,24 @@ static class Scene
 		go.tag = tag;
 		if (parent != null) go.transform.parent = parent.transform;
 		return go;
+	}
+
+	/// <summary>Achievements and its award pop-up, awake in the current scene: each award named after its field and
+	/// worth `points`, skid tiers Skid1-3 at 5, 10 and 15 skids. Awards are not reported (no network).</summary>
+	public static Achievements Awards(int points = 10, Action<Achievements> set = null)
+	{
+		Application.internetReachability = NetworkReachability.NotReachable;
+		GameObject s = Make("show"), pop = Make("pop", parent: s), go = Make("ach");
+		s.Add<ShowAchivement>(c => { c.PopUp = pop; c.NameLabel = pop.Add<UILabel>(); c.DescriptionLabel = pop.Add<UILabel>(); c.PointsLabel = pop.Add<UILabel>(); });
+		Achievements a = go.Add<Achievements>(c =>
+		{
+			foreach (System.Reflection.FieldInfo f in typeof(Achievements).GetFields())
+				if (f.GetValue(c) is Achieve x) { x.achievementName = f.Name; x.pointWorth = points; }
+			for (int i = 1; i < 4; i++) c.SkidOverals.Add(new SkidOverallAcheivement { achievementName = "Skid" + i, numberToUnlock = 5 * i, pointWorth = points });
+			if (set != null) set(c);
+		});
+		Activate(s, go);
+		return a;
 	}
 
 	public static T Add<T>(this GameObject go, Action<T> set = null) where T : Component

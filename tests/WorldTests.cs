@@ -168,7 +168,7 @@ public class WorldTests
 		IWebProxy old = HttpClient.DefaultProxy;
 		HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
 		try { body(); }
-		finally { HttpClient.DefaultProxy = old; l.Stop(); Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
+		finally { HttpClient.DefaultProxy = old; l.Stop(); }
 	}
 
 	static void Answer(Stream s)
@@ -302,5 +302,154 @@ public class WorldTests
 		PlayerPrefs.SetInt("MusicStatus", 2);
 		box.SendMessage("OnClick");
 		Assert.True(a.isPlaying && !mark.active && PlayerPrefs.GetInt("MusicStatus") == 2);
+	}
+
+	[Fact]
+	public void Job18_Traffic_CarDrivesTwoLaneLoopInTurn_CarDestroyRespawnsOnGivenLane()
+	{
+		Scene.Fresh();
+		BezierNode a = Lane(), b = Scene.Make("b").Add<BezierNode>(n => n.desiredCarSpeedMPH = 22.37f);
+		b.path = Curve(b.gameObject, V(0, 30), V(0, 20), V(0.01f, 10), V(0, 0));
+		a.nextLane = new[] { b };
+		b.nextLane = new[] { a };
+		GameObject car = Car(a, 0), prefab = Scene.Make("prefab", "Car"), spawn = Scene.Make("spawn"), end = Scene.Make("end");
+		prefab.Add<CarAI>();
+		spawn.transform.position = V(0, 25);
+		end.Add<CarDestroy>(d => { d.SpawnPos = spawn.transform; d.Prefab = prefab; d.bez = b.path; });
+		Scene.Activate(a.gameObject, b.gameObject, car, spawn, end);
+		string seen = "";
+		for (int i = 0; i < 4; i++)
+		{
+			EngineLoop.Run(2.5f);
+			seen += (car.GetComponent<CarAI>().curLane == a ? "A" : "B") + Math.Round(car.transform.position.z);
+		}
+		Assert.Equal("A25B10A15B20", seen);
+		end.SendMessage("OnTriggerEnter", Scene.Hit(car));
+		EngineLoop.RunFrame(0f);
+		GameObject next = GameObject.FindGameObjectWithTag("Car");
+		Assert.False(car);
+		Assert.Same(b, next.GetComponent<CarAI>().curLane);
+		EngineLoop.Run(1f);
+		Assert.InRange(next.transform.position.z, 14.9f, 15.1f);
+	}
+
+	[Fact]
+	public void Job21_Scenery_SnowEndsRockSlideRemovedAnimationPlaysOnceSoundOnEachEnable()
+	{
+		Scene.Fresh();
+		GameObject car = Scene.Make("car", "Player"), s1 = Scene.Make("s"), s2 = Scene.Make("s"), s3 = Scene.Make("s"), snow = Scene.Make("snow"),
+			rocks = Scene.Make("rocks"), rock = Scene.Make("rock", "RockSlide"), board = Scene.Make("board"), horn = Scene.Make("horn");
+		snow.Add<EndSnowTrigger>(e => { e.snowParticle1 = s1; e.snowParticle2 = s2; e.snowParticle3 = s3; });
+		rocks.Add<RockDestroyer>();
+		Animation anim = board.Add<Animation>(a => a.clip = new AnimationClip("pop", 1));
+		board.Add<PlayAnimationAfterTimer>(p => p.TimeBeforeAnmation = 2);
+		AudioSource sound = horn.Add<AudioSource>(s => s.clip = Scene.Clip("horn", 1));
+		horn.Add<OnEnablePlaySound>();
+		Scene.Activate(car, s1, s2, s3, snow, rocks, rock, board, horn);
+		Assert.True(sound.isPlaying);
+		snow.SendMessage("OnTriggerEnter", Scene.Hit(car));
+		Assert.False(s1.active || s2.active || s3.active);
+		rocks.SendMessage("OnCollisionEnter", new Collision(Scene.Hit(car), Vector3.zero));
+		rocks.SendMessage("OnCollisionEnter", new Collision(Scene.Hit(rock), Vector3.zero));
+		EngineLoop.Run(2, 1);
+		Assert.True(car && !rock && !anim.isPlaying && !sound.isPlaying);
+		EngineLoop.RunFrame(1);
+		Assert.True(anim.isPlaying);
+		EngineLoop.Run(3, 1);
+		Assert.False(anim.isPlaying);
+		horn.active = false;
+		horn.active = true;
+		Assert.True(sound.isPlaying);
+	}
+
+	[Fact]
+	public void Job23_MenuButtons_HelpHintMusicOffObjectsFadeScrollExitAndNo()
+	{
+		Scene.Fresh();
+		PlayerPrefs.SetInt("MusicStatus", 0);
+		GameObject help = Scene.Make("help"), icon = Scene.Make("icon", "Untagged", help), music = Scene.Make("music"), set = Scene.Make("set"), obj = Scene.Make("obj"),
+			kid = Scene.Make("kid", "Untagged", obj), half = Scene.Make("half"), scroll = Scene.Make("scroll"), exit = Scene.Make("exit"), no = Scene.Make("no");
+		TweenColor tween = help.Add<TweenColor>(t => t.enabled = false);
+		UIButton button = help.Add<UIButton>();
+		UISprite sprite = icon.Add<UISprite>(s => s.color = Color.black);
+		help.Add<MainMenuHelpButton>();
+		AudioSource song = music.Add<AudioSource>(s => s.clip = Scene.Clip("song", 100));
+		music.Add<StopMusic>();
+		set.Add<OnClickDisableOrEnableObjects>(o => { o.ObjectsToSet = new[] { obj }; o.ToSetThemAs = true; });
+		FadeStage fade = half.Add<FadeStage>();
+		half.Add<OnClickDoHalfFadeOut>();
+		UIScrollBar bar = scroll.Add<UIScrollBar>(s => s.scrollValue = 0.7f);
+		scroll.Add<OnClikcResetScrollBar>(s => s.scrollBar = bar);
+		exit.Add<ExitButton>();
+		no.Add<NoButton>(n => n.MenuToDisable = obj);
+		Scene.Activate(help, icon, music, set, half, scroll, exit, no);
+		song.Play();
+		EngineLoop.RunFrame(0.02f);
+		Assert.True(tween.enabled && !button.enabled && sprite.color.r == 1 && !song.isPlaying);
+		foreach (GameObject b in new[] { help, set, half, scroll, exit }) b.SendMessage("OnClick");
+		Assert.True(!tween.enabled && PlayerPrefs.HasKey("HelpSeen") && obj.active && kid.active && fade.IsFading() && bar.scrollValue == 0 && EngineLoop.QuitRequested);
+		no.SendMessage("OnClick");
+		Assert.False(obj.active || kid.active);
+	}
+
+	[Fact]
+	public void Job26_TimeHelpers_WholeSecondsSinceCreated_CompletionFreezesTime()
+	{
+		Scene.Fresh();
+		EngineLoop.Run(1.5f, 0.5f);
+		GameObject t = Scene.Make("t"), done = Scene.Make("done");
+		GUIText text = t.Add<GUIText>();
+		t.Add<SomethingSillyToTest>();
+		done.Add<CompletionGUIMouse>();
+		t.active = true;
+		EngineLoop.RunFrame(3.7f);
+		Assert.Equal("3", text.text);
+		done.active = true;
+		EngineLoop.RunFrame(0.02f);
+		Assert.Equal(0f, Time.timeScale);
+	}
+
+	// Achievements in a level (PlayerPrefs kept), each award named after its field and worth 1 point.
+	static Achievements Ach(string level)
+	{
+		EngineLoop.Reset(level);
+		return Scene.Awards(1);
+	}
+
+	static string Got()
+	{
+		string s = "";
+		foreach (var f in typeof(Achievements).GetFields())
+			if (f.FieldType == typeof(Achieve) && PlayerPrefs.HasKey(f.Name)) s += f.Name + " ";
+		return s;
+	}
+
+	[Fact]
+	public void Achievements_CourseCallsAwardByLevelAndNumber_ShopAndTotallingAnywhere()
+	{
+		Scene.Fresh();
+		Achievements a = Ach("Final_Accident Avoidance");
+		a.HitCardbord(4, true);
+		a.HitCardbord(10, true);
+		a.MissedStopSign();
+		a.Texts(3);
+		a.HitDrunkCones(20);
+		a.BuyCar(4);
+		Assert.Equal("aaUnder4 shopAllVech ", Got());
+		a.HitCardbord(0, true);
+		a.HitCardbord(10, false);
+		a.CorrectLaneChosen();
+		a.BuyCar(3);
+		a.BuyPaint();
+		a.Totaling();
+		a.Totaling();
+		a = Ach("Final_Impaired Driving");
+		a.MissedStopSign();
+		a.HitDrunkCones(20);
+		a = Ach("Final_Sensory Overload");
+		a.Texts(3);
+		a.Radio(6);
+		Assert.Equal("idCones20 idMissedStop soText3 soRadio6 aaHit10 aaUnder4 aaUnder2 aaNoHit aaCorrectLane shop3Vech shopAllVech shopPaint Total ", Got());
+		Assert.Equal(13, a.GetPoints());
 	}
 }
