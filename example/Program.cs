@@ -20,6 +20,9 @@ static class Program
 
 	static void Main()
 	{
+		// Metrics go to the metrics server stand-in on this machine (port 5080) unless http_proxy names another.
+		if (Environment.GetEnvironmentVariable("http_proxy") == null)
+			System.Net.Http.HttpClient.DefaultProxy = new System.Net.WebProxy("http://127.0.0.1:5080");
 		EngineLoop.AddLevel(Course, BuildCourse);
 		EngineLoop.AddLevel(Results, BuildResults);
 		EngineLoop.Reset(Course);
@@ -273,7 +276,7 @@ static class Program
 		Show("Lap", laps.text1.text);
 		Show("Lap times", timer.text1.text.Contains("\n") ? timer.text1.text.Substring(timer.text1.text.IndexOf('\n') + 1).Replace("\n", ", ") : "");
 		Show("Warning", popUp.active ? popUpText.text : "");
-		AudioSource voice = GameObject.FindGameObjectWithTag("Instructor").audio;
+		AudioSource voice = InstructorSounds.Instance().audio;
 		Show("Instructor", voice.isPlaying ? voice.clip.name : "");
 	}
 

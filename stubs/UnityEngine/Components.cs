@@ -170,8 +170,6 @@ namespace UnityEngine
 	{
 		public Vector3 point;
 		public Vector3 normal;
-		public float distance;
-		public Collider collider;
 	}
 
 	public static class Physics
@@ -196,8 +194,6 @@ namespace UnityEngine
 				best = t;
 				hitInfo.point = origin + d * t;
 				hitInfo.normal = (hitInfo.point - go.transform.position).normalized;
-				hitInfo.distance = t;
-				hitInfo.collider = c;
 			}
 			return best < float.MaxValue;
 		}

@@ -98,8 +98,6 @@ namespace UnityEngine
 		bool mActive = true;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
-
 		/// <summary>A new object is active and already in the scene.</summary>
 		public GameObject(string name)
 		{
@@ -112,9 +110,7 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 
 		/// <summary>The object's own flag: an inactive object gets no messages, its children keep their own flags.</summary>
 		public bool active
@@ -325,6 +321,5 @@ namespace UnityEngine
 		}
 
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 	}
 }
