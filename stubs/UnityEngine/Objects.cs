@@ -144,14 +144,19 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray())
 			{
 				Behaviour b = c as Behaviour;
-				if (b == null || b.destroyed) continue;
-				if (!b.awoken)
-				{
-					b.awoken = true;
-					EngineLoop.Call(b, "Awake");
-				}
-				if (b.enabled && mActive) EngineLoop.Call(b, "OnEnable");
+				if (b != null && !b.destroyed) Wake(b);
 			}
+		}
+
+		/// <summary>Awake once, then OnEnable if the script is enabled and its object still active.</summary>
+		void Wake(Behaviour b)
+		{
+			if (!b.awoken)
+			{
+				b.awoken = true;
+				EngineLoop.Call(b, "Awake");
+			}
+			if (b.enabled && mActive) EngineLoop.Call(b, "OnEnable");
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -166,12 +171,7 @@ namespace UnityEngine
 			EngineLoop.FillSerialized(c, 0);
 			components.Add(c);
 			Behaviour b = c as Behaviour;
-			if (b != null && mActive)
-			{
-				b.awoken = true;
-				EngineLoop.Call(b, "Awake");
-				if (b.enabled) EngineLoop.Call(b, "OnEnable");
-			}
+			if (b != null && mActive) Wake(b);
 			return c;
 		}
 
