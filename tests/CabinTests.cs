@@ -10,14 +10,10 @@ public class CabinTests
 		return new List<string>(names).ConvertAll(n => Scene.Clip(n));
 	}
 
-	/// <summary>The instructor (tagged MainCamera, no pause, no cool-down unless set), active; Start runs on the next frame.</summary>
+	/// <summary>The instructor with no pause and no cool-down unless set.</summary>
 	static InstructorSounds Instructor(Action<InstructorSounds> set)
 	{
-		GameObject go = Scene.Make("instructor", "MainCamera");
-		go.Add<AudioSource>();
-		InstructorSounds s = go.Add<InstructorSounds>(i => { i.pauseBetweenSounds = 0; i.coolDown = 0; set(i); });
-		Scene.Activate(go);
-		return s;
+		return Scene.Instructor(i => { i.pauseBetweenSounds = 0; i.coolDown = 0; set(i); });
 	}
 
 	/// <summary>Names of the clips the instructor turns to over frames of 0.1 s.</summary>
@@ -88,6 +84,7 @@ public class CabinTests
 		cone.Add<ConeHasBeenHit>();
 		Scene.Activate(fade, car, cone);
 		InstructorSounds s = Instructor(i => i.coneHitInstructorAudio = L("c"));
+		s.gameObject.tag = "MainCamera";
 		EngineLoop.RunFrame(0.1f);
 		car.SendMessage("OnCollisionEnter", new Collision(Scene.Hit(cone), Vector3.zero));
 		GameObject board = Scene.Make("board");

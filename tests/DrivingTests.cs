@@ -30,13 +30,6 @@ public class DrivingTests
 
 	static void Enter(Component c) { c.SendMessage("OnTriggerEnter", Scene.Hit(car)); }
 
-	static InstructorSounds Voice(Action<InstructorSounds> set)
-	{
-		InstructorSounds i = On<InstructorSounds>("Instructor", set);
-		i.gameObject.Add<AudioSource>();
-		return i;
-	}
-
 	static string Said(InstructorSounds i)
 	{
 		EngineLoop.RunFrame(0.02f);
@@ -74,7 +67,7 @@ public class DrivingTests
 		Scene.Fresh();
 		On<FadeStage>();
 		UILabel l = Sheet(ScoreSheet.ScoreSheetStats.Arrows);
-		InstructorSounds i = Voice(v => v.missedArrows.Add(Scene.Clip("arrows")));
+		InstructorSounds i = Scene.Instructor(v => v.missedArrows.Add(Scene.Clip("arrows")));
 		GameObject group = M();
 		GameObject[] a = new GameObject[4];
 		for (int n = 0; n < 4; n++) (a[n] = Scene.Make("A", "Arrow", group)).Add<Renderer>();
@@ -120,7 +113,7 @@ public class DrivingTests
 		Scene.Fresh();
 		On<FadeStage>();
 		On<ScoreSheet>();
-		InstructorSounds i = Voice(v => v.coneHitInstructorAudio.Add(Scene.Clip("cone")));
+		InstructorSounds i = Scene.Instructor(v => v.coneHitInstructorAudio.Add(Scene.Clip("cone")));
 		Player().Add<CollisionCounter>(c => c.ObjectTag = "Cone");
 		car.active = true;
 		GameObject c1 = On<ConeHasBeenHit>("Cone").gameObject, c2 = On<ConeHasBeenHit>("Cone").gameObject;
@@ -136,7 +129,7 @@ public class DrivingTests
 	{
 		Scene.Fresh();
 		FadeStage f = On<FadeStage>();
-		Voice(null);
+		Scene.Instructor();
 		GameObject menu = M();
 		Player().Add<CollisionCounter>(c => { c.ObjectTag = "Cone"; c.CanFail = true; c.FailMenu = menu; c.NumHitsAllowed = 2; });
 		car.active = true;
@@ -201,7 +194,7 @@ public class DrivingTests
 	public void LaneSwitch_RoundScoredOnlyWhenFirstLaneIsTheLitOne()
 	{
 		Scene.Fresh();
-		InstructorSounds i = Voice(v => v.wrongLane.Add(Scene.Clip("lane")));
+		InstructorSounds i = Scene.Instructor(v => v.wrongLane.Add(Scene.Clip("lane")));
 		Lights l = LaneCourse();
 		EngineLoop.RunFrame(0.02f);
 		Round(l, 1, 0);
@@ -229,7 +222,7 @@ public class DrivingTests
 	public void Job10_AccidentAvoidance_StartLightsOneLaneAndBoardCounted()
 	{
 		Scene.Fresh();
-		InstructorSounds i = Voice(v => v.CardBoardHit.Add(Scene.Clip("board")));
+		InstructorSounds i = Scene.Instructor(v => v.CardBoardHit.Add(Scene.Clip("board")));
 		Switch();
 		Animation an = On<Animation>(set: a => a.AddClip(a.clip = new AnimationClip("pop", 1), "pop"));
 		OnTriggerPlayAnimation board = On<OnTriggerPlayAnimation>(set: p => p.ObjectWithAnimation = an.gameObject);
@@ -249,7 +242,7 @@ public class DrivingTests
 	public void ThreeLaneSwitch_MissOnWrongLaneAndOnReset()
 	{
 		Scene.Fresh();
-		InstructorSounds i = Voice(v => v.wrongLane.Add(Scene.Clip("lane")));
+		InstructorSounds i = Scene.Instructor(v => v.wrongLane.Add(Scene.Clip("lane")));
 		Switch();
 		RaceTimer.LanesMissed = 0;
 		EngineLoop.RunFrame(0.02f);
@@ -291,7 +284,7 @@ public class DrivingTests
 	{
 		Scene.Fresh();
 		PopUpWrongMessage w = Warn();
-		InstructorSounds i = Voice(v => { v.coolDown = 99; v.slowDownInstructorAudio.Add(Scene.Clip("slow", 9)); });
+		InstructorSounds i = Scene.Instructor(v => { v.coolDown = 99; v.slowDownInstructorAudio.Add(Scene.Clip("slow", 9)); });
 		Player().Add<CarSpeedCalculater>();
 		car.Add<MinSpeed>();
 		car.active = true;
@@ -330,7 +323,7 @@ public class DrivingTests
 		Scene.Fresh();
 		UILabel l = Sheet(ScoreSheet.ScoreSheetStats.TrafficViolations);
 		PopUpWrongMessage w = Warn();
-		InstructorSounds i = Voice(v => v.missingLightAudio.Add(Scene.Clip("stop")));
+		InstructorSounds i = Scene.Instructor(v => v.missingLightAudio.Add(Scene.Clip("stop")));
 		GameObject menu = M();
 		On<NumStopFailsLevelReset>(set: n => n.FailMenu = menu);
 		Player().active = true;
@@ -351,7 +344,7 @@ public class DrivingTests
 	public void Job20_Failing_OutOfBoundsShowsFailMenuAndFreezes()
 	{
 		Scene.Fresh();
-		InstructorSounds i = Voice(v => v.outOfBoundsSounds.Add(Scene.Clip("out")));
+		InstructorSounds i = Scene.Instructor(v => v.outOfBoundsSounds.Add(Scene.Clip("out")));
 		GameObject menu = M();
 		OutOfBounds o = On<OutOfBounds>(set: x => x.FailMenu = menu);
 		Player().active = true;
@@ -449,7 +442,7 @@ public class DrivingTests
 		Assert.True(PlayerPrefs.HasKey("vhiPerfectStop"));
 		Assert.Equal(fails, NumStopFailsLevelReset.NumFails);
 		Ach("Final_Impaired Driving");
-		Voice(v => v.isDunkDriving = true);
+		Scene.Instructor(v => v.isDunkDriving = true);
 		Player().active = true;
 		s = On<StopSign>();
 		EngineLoop.RunFrame(0.02f);
@@ -463,7 +456,7 @@ public class DrivingTests
 	{
 		Ach("Final_Impaired Driving");
 		On<FadeStage>();
-		InstructorSounds i = Voice(v => { v.isDunkDriving = true; v.drunkCones.Add(new DrunkPoolSounds { coneHitNumber = 1, drunkConeSounds = { Scene.Clip("drunk") } }); });
+		InstructorSounds i = Scene.Instructor(v => { v.isDunkDriving = true; v.drunkCones.Add(new DrunkPoolSounds { coneHitNumber = 1, drunkConeSounds = { Scene.Clip("drunk") } }); });
 		Player().Add<CollisionCounter>(c => c.ObjectTag = "Cone");
 		car.active = true;
 		EngineLoop.RunFrame(0.02f);
@@ -480,7 +473,7 @@ public class DrivingTests
 	public void PopUps_BoardRisesThenDropsWhenHit_TenthBoardAwarded() => Safe(() =>
 	{
 		Ach("Final_Accident Avoidance");
-		Voice(null);
+		Scene.Instructor();
 		Animation an = On<Animation>(set: a => a.AddClip(a.clip = new AnimationClip("Take 001", 1.2f), "Take 001"));
 		PopUpAnimation p = On<PopUpAnimation>(set: x => x.thePopUp = an.gameObject);
 		EngineLoop.RunFrame(0.02f);
@@ -519,7 +512,7 @@ public class DrivingTests
 	public void MinSpeed_SpeedUpOnlyAfterMinimumReachedAndNotStopping()
 	{
 		Scene.Fresh();
-		InstructorSounds i = Voice(v => v.speedUpInstructorAudio.Add(Scene.Clip("up")));
+		InstructorSounds i = Scene.Instructor(v => v.speedUpInstructorAudio.Add(Scene.Clip("up")));
 		MinSpeed m = Player().Add<MinSpeed>();
 		car.active = true;
 		EngineLoop.Run(1f);

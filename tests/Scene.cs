@@ -45,6 +45,16 @@ static class Scene
 		return a;
 	}
 
+	/// <summary>The instructor, tagged Instructor with its AudioSource, awake; Start runs on the next frame.</summary>
+	public static InstructorSounds Instructor(Action<InstructorSounds> set = null)
+	{
+		GameObject go = Make("instructor", "Instructor");
+		go.Add<AudioSource>();
+		InstructorSounds s = go.Add(set);
+		go.active = true;
+		return s;
+	}
+
 	public static T Add<T>(this GameObject go, Action<T> set = null) where T : Component
 	{
 		T c = go.AddComponent<T>();
