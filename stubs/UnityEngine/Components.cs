@@ -82,15 +82,17 @@ namespace UnityEngine
 
 		public bool isPlaying { get { return Time.realtimeSinceStartup < playingUntil; } }
 
-		public void Play() { PlayFor(clip); }
-		public void PlayOneShot(AudioClip shot) { PlayFor(shot); }
+		/// <summary>Restarts the source with its clip, cutting off what it played.</summary>
+		public void Play() { playingUntil = clip != null ? Time.realtimeSinceStartup + clip.length : -1f; }
+
+		/// <summary>Plays over the current clip; the source plays until both have ended.</summary>
+		public void PlayOneShot(AudioClip shot)
+		{
+			if (shot != null) playingUntil = Mathf.Max(playingUntil, Time.realtimeSinceStartup + shot.length);
+		}
+
 		public void Pause() { playingUntil = -1f; }
 		public void Stop() { playingUntil = -1f; }
-
-		void PlayFor(AudioClip c)
-		{
-			if (c != null) playingUntil = Mathf.Max(playingUntil, Time.realtimeSinceStartup + c.length);
-		}
 	}
 
 	public enum WrapMode
