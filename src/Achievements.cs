@@ -344,21 +344,17 @@ public class Achievements : MonoBehaviour {
 		foreach(AchievementIcon icon in icons)
 		{
 			string hoverText = "Overall";
-			// Index ranges follow the registration order in InitUnLock: 0-2 skid tiers, 3-5 VHI,
-			// 6-10 VH, and so on.
-			if (currentIndex > 2 && currentIndex <= 5)
+			// Index ranges follow the registration order in InitUnLock: 0-2 VHI, 3-7 VH, 11-18 AA,
+			// 19-24 SO, 25-28 ID; the skid tiers (8-10), shop awards, Total and AllAchive stay Overall.
+			if (currentIndex <= 2)
 			{
 				hoverText = "Vehicle Handling Instruction";
 			}
-			else if (currentIndex > 5 && currentIndex <= 10)
+			else if (currentIndex > 2 && currentIndex <= 7)
 			{
 				hoverText = "Vehicle Handling";
 			}
-			else if (currentIndex > 10 && currentIndex <= 14)
-			{
-				hoverText = "Impaired Driving No Distractions";
-			}
-			else if (currentIndex > 14 && currentIndex <= 18)
+			else if (currentIndex > 24 && currentIndex <= 28)
 			{
 				hoverText = "Impaired Driving";
 			}
@@ -366,9 +362,9 @@ public class Achievements : MonoBehaviour {
 			{
 				hoverText = "Sensory Overload";
 			}
-			else if (currentIndex > 24 && currentIndex <= 32)
+			else if (currentIndex > 10 && currentIndex <= 18)
 			{
-				hoverText = "Accident Avoidance;";
+				hoverText = "Accident Avoidance";
 			}
 		
 			icon.SetAchivement(allAchivements[currentIndex], currentUnlocked.Count, allAchivements.Count, hoverText);

@@ -94,15 +94,17 @@ public class CourseTests
 		a.NoVechicleDamage();
 		var panel = Scene.Make("panel");
 		var labels = new UILabel[4];
-		var icons = new GameObject[2];
+		var icons = new GameObject[13];
 		for (int i = 0; i < 4; i++) { labels[i] = Scene.Make("l", parent: panel).Add<UILabel>(); labels[i].gameObject.Add<ChangeLabel>(); }
-		for (int i = 0; i < 2; i++) { icons[i] = Scene.Make("i", parent: panel); icons[i].Add<UISprite>(); icons[i].Add<AchievementIcon>(); }
+		for (int i = 0; i < 13; i++) { icons[i] = Scene.Make("i", parent: panel); icons[i].Add<UISprite>(); icons[i].Add<AchievementIcon>(); }
 		Scene.Activate(labels.Select(l => l.gameObject).Concat(icons).Append(panel).ToArray());
 		a.DisplayAll(panel);
 		string Text() => string.Join("|", labels.Select(l => l.text));
 		Assert.Equal("|Click on an Achievement to see its description.|0|1 out of 36 unlocked", Text());
 		Assert.Equal(1f, icons[0].GetComponent<UISprite>().color.r);
 		Assert.Equal(0.5f, icons[1].GetComponent<UISprite>().color.r);
+		icons[12].SendMessage("OnHover", true);
+		Assert.Equal("Accident Avoidance", labels[0].text);
 		icons[0].SendMessage("OnClick");
 		Assert.Equal("vhiNoVechicleDamage|" + a.vhiNoVechicleDamage.desciption + "|10|1 out of 36 unlocked", Text());
 	}
