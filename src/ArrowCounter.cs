@@ -10,7 +10,7 @@ public class ArrowCounter : MonoBehaviour
 	Texture mOriginal;
 	
 	/// <summary>
-	/// The hit count is static and reset in Awake, but the missed count is never reset on load.
+	/// The hit and missed counts are static and reset in Awake.
 	/// </summary>
 	static uint ArrowsHit;
     static uint ArrowsMissed;
@@ -27,6 +27,7 @@ public class ArrowCounter : MonoBehaviour
     void Awake()
 	{
 		ArrowsHit = 0;
+		ArrowsMissed = 0;
 	}
 	
 	void Start()

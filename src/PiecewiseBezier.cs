@@ -85,8 +85,8 @@ public class PiecewiseBezier : MonoBehaviour
 		V[3].y = 0;
         double[] t_candidate = new double[W_DEGREE];	// Possible solution roots
         Vector3[] w;
-        // The quintic uses the curve's unflattened points, so y still enters its dot products.
-        ConvertToBezier(position, bezierPoints[segment], out w);
+        // The quintic uses the flattened points, so y does not enter its dot products.
+        ConvertToBezier(position, new BezierCurve { startPoint = V[0], startControl = V[1], endControl = V[2], endPoint = V[3] }, out w);
         int n_solutions = FindRoots(ref w, W_DEGREE, out t_candidate, 0);
 
         // Compare the original point position with roots found    

@@ -141,8 +141,8 @@ public class RaceTimer : ScoreSheetBase
 		CalcTime();
 		HasFinished = true;
 		totalTime.Add(Timer);
-		// Stored lap times are not padded, so 65.4 s is kept as 1:5.4.
-		times.Add (mins.ToString() + ":" + seconds.ToString() + "." + milSeconds.ToString());
+		// Stored lap times are padded too, so 65.4 s is kept as 1:05.4.
+		times.Add (mins.ToString() + ":" + seconds.ToString("00") + "." + milSeconds.ToString());
 		currentLap++;
 		// Damage and achievements are judged only when the last lap ends.
 		if(currentLap == laps)

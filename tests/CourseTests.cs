@@ -320,7 +320,7 @@ public class CourseTests
 	}
 
 	[Fact]
-	public void RaceTimer_DamageHighestThresholdWins_RunningTimePaddedSavedLapNot()
+	public void RaceTimer_DamageHighestThresholdWins_RunningTimeAndSavedLapPadded()
 	{
 		Scene.Fresh("t1");
 		Ach();
@@ -330,7 +330,7 @@ public class CourseTests
 		EngineLoop.RunFrame(65.45f);
 		rt.SaveTime(0f);
 		EngineLoop.RunFrame(0f);
-		Assert.Equal("1:05.4\n1:5.4", rt.text1.text);
+		Assert.Equal("1:05.4\n1:05.4", rt.text1.text);
 		foreach (var (d, r) in new[] { (0f, "None"), (0.01f, "Low"), (14.9f, "Low"), (15f, "Medium"), (30f, "High") })
 		{
 			var t = Timer();

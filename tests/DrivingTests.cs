@@ -85,6 +85,10 @@ public class DrivingTests
 		Assert.Equal(2u, ArrowCounter.GetArrowsMissed());
 		Assert.Same(tex, a[1].renderer.material.mainTexture);
 		Assert.Equal("2 out of 4", Shown(l));
+		Application.LoadLevel(Application.loadedLevelName);
+		EngineLoop.RunFrame(0f);
+		Scene.Activate(Player().Add<ArrowCounter>().gameObject);
+		Assert.Equal(0u, ArrowCounter.GetArrowsMissed());
 	}
 
 	[Fact]

@@ -282,6 +282,8 @@ public class WorldTests
 		Assert.Equal(1f, p.ClosestPoint(0, V(3, -1)));
 		Assert.Equal(Vector3.zero, p.SamplePoint(1, 0.5f));
 		Assert.Equal(0f, p.ClosestPoint(-1, V(3, -1)));
+		PiecewiseBezier rising = Curve(Scene.Make("rising"), Vector3.zero, new Vector3(0, 10f / 3, 10), new Vector3(0, 20f / 3, 20), new Vector3(0, 10, 30));
+		Assert.InRange(rising.ClosestPoint(0, new Vector3(5, 0, 15)), 0.495f, 0.505f);
 	}
 
 	[Fact]
