@@ -207,9 +207,11 @@ public class InstructorSounds : MonoBehaviour {
 			availibleSounds.Remove(ac);
 			//if the availible list is now of length 0, reset,
 			//go back to the list of listendable sounds for that event (lists), and repopulate
+			//without the clip just queued, unless it is the only one
 			if(availibleSounds.Count == 0){
 				Reset(ref availibleSounds, lists);
-				availibleSounds.Remove(ac);
+				if(lists.Count > 1)
+					availibleSounds.Remove(ac);
 			}
 			//set the cooldown time
 			timer = coolDown;
@@ -243,7 +245,8 @@ public class InstructorSounds : MonoBehaviour {
 			availibleSounds.Remove(ac);
 			if(availibleSounds.Count == 0){
 				Reset(ref availibleSounds, lists);
-				availibleSounds.Remove(ac);
+				if(lists.Count > 1)
+					availibleSounds.Remove(ac);
 			}
 			timer = coolDown;
 		}
@@ -413,7 +416,7 @@ public class InstructorSounds : MonoBehaviour {
 						//if there are no availible sounds for that list then repopulate
 						if(dps.drunkConeSounds.Count == 0){
 							dps.drunkConeSounds.AddRange(dps.GetAvailible());
-							if(dps.coneHitNumber != 1)
+							if(dps.coneHitNumber != 1 && dps.drunkConeSounds.Count > 1)
 								dps.drunkConeSounds.Remove(ac);
 						}
 					

@@ -17,9 +17,8 @@ public class IntersectionCorners : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{	
-		// Waiting people get a new route on every frame while the light is green, or on every
-		// frame when there is no light. Their destination can change more than once before they
-		// leave.
+		// Waiting people get a new route once the light is green, or at once when there is no
+		// light; a route back to this corner is picked again on the next frame.
 		if(light != null)
 		{
 			int state = light.GetState();				
@@ -69,6 +68,8 @@ public class IntersectionCorners : MonoBehaviour
 			{
 				// The route can be picked at random from the same corner again if that corner is
 				// listed in possibleRoutes.
+				if(c.GetComponent<PersonMove>().GetRoute() != transform.position)
+					continue;
 				int randNum = Random.Range(0, possibleRoutes.Length);
 				c.GetComponent<PersonMove>().SetRoute(possibleRoutes[randNum].transform.position, light);
 			}

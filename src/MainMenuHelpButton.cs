@@ -23,5 +23,6 @@ public class MainMenuHelpButton : NGUIButton
 		PlayerPrefs.SetString("HelpSeen", string.Empty);
 		tween.enabled = false;
 		GetComponentInChildren<UISprite>().color = Color.white;
+		button.enabled = true;
 	}
 }

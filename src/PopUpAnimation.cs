@@ -17,6 +17,9 @@ public class PopUpAnimation : MonoBehaviour {
 	void OnTriggerEnter()
     {
         Debug.Log("You hit a pop up!");
+        // A played-out Once clip is back at its start, so the first backward play starts at its end.
+        if (!this.thePopUp.animation.isPlaying && this.thePopUp.animation["Take 001"].speed > 0)
+            this.thePopUp.animation["Take 001"].time = this.thePopUp.animation["Take 001"].length;
         // A negative speed plays the same clip backward.
         this.thePopUp.animation["Take 001"].speed = -0.6f;
         this.thePopUp.animation.CrossFade("Take 001", 0.1f);

@@ -2,7 +2,13 @@ using UnityEngine;
 
 public class SomethingSillyToTest : MonoBehaviour 
 {
-	float time = Time.time;
+	float time;
+	
+	// The start time is read once the scene runs, as the engine's time cannot be read from a constructor.
+	void Start ()
+	{
+		time = Time.time;
+	}
 	
 	// Update is called once per frame
 	void Update () 

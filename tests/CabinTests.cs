@@ -153,14 +153,16 @@ public class CabinTests
 	}
 
 	[Fact]
-	public void InstructorSounds_PoolsRefillWithoutRepeat_DrunkPoolsKeepDrawing()
+	public void InstructorSounds_PoolsRefillWithoutRepeat_DrunkAndOneClipPoolsKeepDrawing()
 	{
 		Scene.Fresh();
 		UnityEngine.Random.seed = 3;
 		InstructorSounds s = Instructor(i =>
 		{
 			i.coneHitInstructorAudio = L("a", "b");
-			i.drunkCones = new List<DrunkPoolSounds> { new DrunkPoolSounds { coneHitNumber = 1, drunkConeSounds = L("d") }, new DrunkPoolSounds { coneHitNumber = 2, drunkConeSounds = L("e", "f") } };
+			i.speedUpInstructorAudio = L("u");
+			i.wrongWayInstructorAudio = L("w");
+			i.drunkCones = new List<DrunkPoolSounds> { new DrunkPoolSounds { coneHitNumber = 1, drunkConeSounds = L("d") }, new DrunkPoolSounds { coneHitNumber = 2, drunkConeSounds = L("e", "f") }, new DrunkPoolSounds { coneHitNumber = 6, drunkConeSounds = L("g") } };
 		});
 		EngineLoop.RunFrame(0.1f);
 		for (int n = 0; n < 4; n++) s.PlayConeHit();
@@ -169,6 +171,14 @@ public class CabinTests
 		Assert.Equal(h.Substring(0, 2), h.Substring(2));
 		for (int n = 1; n <= 5; n++) s.PlayDrunkConeHit(n);
 		Assert.Matches("^d(ef|fe){2}$", Heard(s, 6));
+		s.PlaySpeedUp();
+		s.PlayDrunkConeHit(6);
+		s.PlaySpeedUp();
+		s.PlayDrunkConeHit(7);
+		Assert.Equal("ugug", Heard(s, 5));
+		s.PlayWrongWay();
+		s.PlayWrongWay();
+		Assert.Equal("w", s.audio.clip.name);
 	}
 
 	[Fact]

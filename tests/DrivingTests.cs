@@ -488,9 +488,13 @@ public class DrivingTests
 		Assert.True(an.isPlaying);
 		Assert.Equal(-0.6f, an["Take 001"].speed);
 		Player().active = true;
-		OnTriggerPlayAnimation b = On<OnTriggerPlayAnimation>(set: x => x.ObjectWithAnimation = an.gameObject);
+		Animation bn = On<Animation>(set: a => a.AddClip(a.clip = new AnimationClip("drop", 1f), "drop"));
+		bn.Play();
+		EngineLoop.Run(1.1f);
+		OnTriggerPlayAnimation b = On<OnTriggerPlayAnimation>(set: x => x.ObjectWithAnimation = bn.gameObject);
 		RaceTimer.PopUpsHit = 8;
 		Enter(b);
+		Assert.True(bn.isPlaying);
 		Assert.False(PlayerPrefs.HasKey("aaHit10"));
 		Enter(b);
 		Assert.True(PlayerPrefs.HasKey("aaHit10"));

@@ -63,19 +63,21 @@ public class WorldTests
 	{
 		Scene.Fresh();
 		TrafficLight light = Light(TrafficLightState.LightState.Red);
-		GameObject a = Scene.Make("a"), b = Scene.Make("b"), person = Scene.Make("p", "Person");
+		GameObject a = Scene.Make("a"), b = Scene.Make("b"), d = Scene.Make("d"), person = Scene.Make("p", "Person");
 		a.transform.position = V(0, 3);
 		b.transform.position = V(3, 3);
-		IntersectionCorners cb = b.Add<IntersectionCorners>();
-		a.Add<IntersectionCorners>(c => { c.light = light; c.possibleRoutes = new[] { cb }; });
+		d.transform.position = V(-3, 3);
+		IntersectionCorners cb = b.Add<IntersectionCorners>(), cd = d.Add<IntersectionCorners>();
+		a.Add<IntersectionCorners>(c => { c.light = light; c.possibleRoutes = new[] { cb, cd }; });
 		person.Add<PersonMove>(m => m.initialNode = a);
-		Scene.Activate(light.gameObject, a, b, person);
+		Scene.Activate(light.gameObject, a, b, d, person);
 		EngineLoop.Run(1.5f);
 		a.SendMessage("OnTriggerEnter", Scene.Hit(person));
 		EngineLoop.Run(0.4f);
 		Assert.True((person.transform.position - a.transform.position).magnitude < 0.2f);
 		EngineLoop.Run(1.5f);
-		Assert.True((person.transform.position - b.transform.position).magnitude < 0.2f);
+		// One route is kept until the person is there, not a new pick every frame.
+		Assert.True((person.transform.position - b.transform.position).magnitude < 0.2f || (person.transform.position - d.transform.position).magnitude < 0.2f);
 	}
 
 	[Fact]
@@ -395,7 +397,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job26_TimeHelpers_WholeSecondsSinceCreated_CompletionFreezesTime()
+	public void Job26_TimeHelpers_WholeSecondsSinceStart_CompletionFreezesTime()
 	{
 		Scene.Fresh();
 		EngineLoop.Run(1.5f, 0.5f);
@@ -404,6 +406,7 @@ public class WorldTests
 		t.Add<SomethingSillyToTest>();
 		done.Add<CompletionGUIMouse>();
 		t.active = true;
+		EngineLoop.RunFrame(0.02f);
 		EngineLoop.RunFrame(3.7f);
 		Assert.Equal("3", text.text);
 		done.active = true;

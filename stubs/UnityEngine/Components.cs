@@ -118,9 +118,12 @@ namespace UnityEngine
 		public AnimationClip clip;
 		public float speed = 1f;
 		public WrapMode wrapMode;
+		/// <summary>Where the next play starts; back at 0 once a play is started, as at its end.</summary>
+		public float time;
+		public float length { get { return clip.length; } }
 	}
 
-	/// <summary>A clip plays until its length divided by its state's speed has passed in game time.</summary>
+	/// <summary>A clip plays from its state's time to its end (to its start when the speed is negative) at its state's speed.</summary>
 	public class Animation : Behaviour
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
@@ -151,7 +154,8 @@ namespace UnityEngine
 			AnimationState s = this[name];
 			if (s == null && clip != null && clip.name == name) s = states[name] = new AnimationState { clip = clip };
 			if (s == null) return false;
-			playingUntil = Time.time + s.clip.length / (s.speed == 0f ? 1f : Mathf.Abs(s.speed));
+			playingUntil = Time.time + (s.speed < 0f ? s.time : s.clip.length - s.time) / (s.speed == 0f ? 1f : Mathf.Abs(s.speed));
+			s.time = 0f;
 			return true;
 		}
 
