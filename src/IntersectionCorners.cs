@@ -66,10 +66,10 @@ public class IntersectionCorners : MonoBehaviour
 		{
 			foreach(Collider c in peopleList)
 			{
-				// The route can be picked at random from the same corner again if that corner is
-				// listed in possibleRoutes.
 				if(c.GetComponent<PersonMove>().GetRoute() != transform.position)
 					continue;
+				// The route can be picked at random from the same corner again if that corner is
+				// listed in possibleRoutes.
 				int randNum = Random.Range(0, possibleRoutes.Length);
 				c.GetComponent<PersonMove>().SetRoute(possibleRoutes[randNum].transform.position, light);
 			}

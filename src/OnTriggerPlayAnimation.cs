@@ -16,8 +16,9 @@ public class OnTriggerPlayAnimation : MonoBehaviour
 		{
 			RaceTimer.PopUpHit();
 			// A played-out Once clip is back at its start, so the first backward play starts at its end.
-			if(Speed < 0 && !ObjectWithAnimation.animation.isPlaying && ObjectWithAnimation.animation[ObjectWithAnimation.animation.clip.name].speed > 0)
-				ObjectWithAnimation.animation[ObjectWithAnimation.animation.clip.name].time = ObjectWithAnimation.animation[ObjectWithAnimation.animation.clip.name].length;
+			AnimationState state = ObjectWithAnimation.animation[ObjectWithAnimation.animation.clip.name];
+			if(Speed < 0 && !ObjectWithAnimation.animation.isPlaying && state.speed > 0)
+				state.time = state.length;
 			ObjectWithAnimation.animation[ObjectWithAnimation.animation.clip.name].speed = Speed;
 			ObjectWithAnimation.animation.Play();
 			
