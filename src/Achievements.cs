@@ -298,15 +298,15 @@ public class Achievements : MonoBehaviour {
 	/// Registers an award for display and restores it if saved; it grants no points, unlike
 	/// UnlockAchieve.
 	/// </summary>
-	public void Unlock(Achieve acheivements)
+	public void Unlock(Achieve achievement)
 	{
-		allAchivements.Add(acheivements);
-		if (PlayerPrefs.HasKey(acheivements.achievementName))
+		allAchivements.Add(achievement);
+		if (PlayerPrefs.HasKey(achievement.achievementName))
 		{
-			currentUnlocked.Add(acheivements);
-			acheivements.Unlock();
-			if (acheivements.GetJustUnlocked())
-				justUnlocked.Add(acheivements);
+			currentUnlocked.Add(achievement);
+			achievement.Unlock();
+			if (achievement.GetJustUnlocked())
+				justUnlocked.Add(achievement);
 		}
 	}
 	

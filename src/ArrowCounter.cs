@@ -34,7 +34,7 @@ public class ArrowCounter : MonoBehaviour
 	{
 		Arrows = GameObject.FindGameObjectsWithTag("Arrow");
 		LapRecognition lap = LapRecognition.Instance();
-	    ScoreSheet shee = ScoreSheet.Instance();
+	    ScoreSheet sheet = ScoreSheet.Instance();
 	    // The total is the number of arrows times the number of laps plus the offset: 10 arrows
 	    // over 2 laps with an offset of 3 gives 23.
 	    int setVal = Arrows.Length;
@@ -42,9 +42,9 @@ public class ArrowCounter : MonoBehaviour
 		{
 			setVal		*= lap.NumberOfLaps;
 		}
-	    if (shee)
+	    if (sheet)
 	    {
-	        shee.SetTotalArrows(setVal + ArrowOffset);
+	        sheet.SetTotalArrows(setVal + ArrowOffset);
 	    }
 
 	}
@@ -63,10 +63,10 @@ public class ArrowCounter : MonoBehaviour
 			col.gameObject.renderer.material.mainTexture = ReplacementArrow;
 			// Untagging the arrow stops it scoring again until ResetArrows restores the tag.
 			col.gameObject.tag = "Untagged";
-		    ScoreSheet shee = ScoreSheet.Instance();
-		    if (shee)
+		    ScoreSheet sheet = ScoreSheet.Instance();
+		    if (sheet)
 		    {
-		        shee.ArrowHit();
+		        sheet.ArrowHit();
 		    }
 
 			++ArrowsHit;

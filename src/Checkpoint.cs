@@ -8,16 +8,16 @@ public class Checkpoint : MonoBehaviour
 	public Checkpoint nextCheckpoint;
 	public Checkpoint secondaryCheckpoint;
 	
-	RaceTimer racing;
+	RaceTimer raceTimer;
 	InstructorSounds instruct;
 	
 	// Use this for initialization
 	void Start () 
 	{
-		GameObject i = GameObject.FindGameObjectWithTag("Instructor");
-		if(i)
+		GameObject inst = GameObject.FindGameObjectWithTag("Instructor");
+		if(inst)
 		{
-			instruct = i.GetComponent<InstructorSounds>();	
+			instruct = inst.GetComponent<InstructorSounds>();	
 		}
 		
 		if(firstCheckpoint)
@@ -25,7 +25,7 @@ public class Checkpoint : MonoBehaviour
 			GameObject RaceObject = GameObject.FindGameObjectWithTag("RaceTimer");
 			if(RaceObject)
 			{
-				racing = RaceObject.GetComponent<RaceTimer>();	
+				raceTimer = RaceObject.GetComponent<RaceTimer>();	
 			}
 			// Only the first checkpoint begins ready; each later one waits for BeReady from its
 			// predecessor.
@@ -62,22 +62,22 @@ public class Checkpoint : MonoBehaviour
 				// lap and saves the time with the car's damage.
 				if(firstCheckpoint)
 				{
-					if(racing)
+					if(raceTimer)
 					{
-						if(racing.GetRacing())
+						if(raceTimer.GetRacing())
 						{
 							
 							// The car's root must carry CarDamage.
 							CarDamage damage = col.transform.root.GetComponent<CarDamage>();
-							if(racing)
+							if(raceTimer)
 							{
-								racing.SaveTime(damage.GetDamage());
+								raceTimer.SaveTime(damage.GetDamage());
 								
 							}
 						}
 						else
 						{
-							racing.SetRacing(true);
+							raceTimer.SetRacing(true);
 							
 						}
 					}

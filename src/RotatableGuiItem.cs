@@ -83,10 +83,10 @@ public class RotatableGuiItem : MonoBehaviour
 			return;
 		}
 
-		RadioManager cd = RadioManager.Instance();
+		RadioManager radio = RadioManager.Instance();
 		// Any non-empty station name fades the meter out; an empty name fades it back in. The step
 		// is per OnGUI call, so at the default 0.005 a full fade takes about 200 calls.
-		if(cd && cd.GetCurrentStation() != string.Empty)
+		if(radio && radio.GetCurrentStation() != string.Empty)
 		{
 			if(alpha > 0.0f)
 			{

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class StopInstructorAnimation : MonoBehaviour 
 {
-	protected AudioSource witt;
+	protected AudioSource cameraAudio;
 	protected bool isDone = false;
 	
 	//the clip for the end
@@ -17,7 +17,7 @@ public class StopInstructorAnimation : MonoBehaviour
 		GameObject mainCam = GameObject.FindGameObjectWithTag("MainCamera");
 		if (mainCam)
 		{
-			witt = mainCam.GetComponent<AudioSource>() ;
+			cameraAudio = mainCam.GetComponent<AudioSource>() ;
 		}
 		
 	}
@@ -25,8 +25,8 @@ public class StopInstructorAnimation : MonoBehaviour
 	// Update is called once per frame
 	protected void Update () 
 	{
-		// With no camera AudioSource, witt stays null and DoWork never runs.
-		if (witt && !witt.isPlaying && !isDone)
+		// With no camera AudioSource, cameraAudio stays null and DoWork never runs.
+		if (cameraAudio && !cameraAudio.isPlaying && !isDone)
 		{	
 			DoWork();
 		}

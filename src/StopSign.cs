@@ -17,14 +17,14 @@ public class StopSign : MonoBehaviour
 	void Start () 
 	{
 		
-		GameObject i = GameObject.FindGameObjectWithTag("Instructor");
+		GameObject inst = GameObject.FindGameObjectWithTag("Instructor");
 		
 		// Needs an object tagged "Player" with a Rigidbody; instructor and race timer are
 		// optional.
 		Car = GameObject.FindGameObjectWithTag("Player").GetComponent<Rigidbody>();
-		if(i)
+		if(inst)
 		{
-			instruct = i.GetComponent<InstructorSounds>();	
+			instruct = inst.GetComponent<InstructorSounds>();	
 		}
 		minScript = Car.gameObject.GetComponent<MinSpeed>();
 		GameObject RaceObject = GameObject.FindGameObjectWithTag("RaceTimer");
