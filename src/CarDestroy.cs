@@ -29,8 +29,7 @@ public class CarDestroy : MonoBehaviour
 			Destroy(col.gameObject);
 			GameObject go = Instantiate(Prefab, SpawnPos.position, Quaternion.identity) as GameObject;
 			// The new car is turned about the up axis by rotation degrees, 90 by default.
-			Quaternion b = Quaternion.Euler(Vector3.up * rotation);
-			go.transform.localRotation = b;
+			go.transform.localRotation = Quaternion.Euler(Vector3.up * rotation);
 			CarAI ai = go.GetComponent<CarAI>();
 			ai.path = bez;
 			ai.curLane = bez.GetComponent<BezierNode>();

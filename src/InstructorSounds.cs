@@ -197,9 +197,8 @@ public class InstructorSounds : MonoBehaviour {
 		//only if the list of the events audio is populated will this work
 		//used for lower priority sounds, like cone hit, wrong way
 		if(lists.Count > 0 && timer <= 0 && isOn){
-			int rand = 0;
 			//get a random audioclip from the availible sounds for this event
-			rand = Random.Range(0,availibleSounds.Count);
+			int rand = Random.Range(0,availibleSounds.Count);
 			AudioClip ac = availibleSounds[rand];
 			//queue the clip
 			audioQueue.Enqueue(ac);
@@ -237,8 +236,7 @@ public class InstructorSounds : MonoBehaviour {
 	private void PlayImmediateSounds(List<AudioClip> lists, ref List<AudioClip> availibleSounds){
 		//higher priority sounds play over the rest and repeat
 		if(lists.Count > 0 && isOn){
-			int rand = 0;
-			rand = Random.Range(0,availibleSounds.Count);
+			int rand = Random.Range(0,availibleSounds.Count);
 			AudioClip ac = availibleSounds[rand];
 			audio.clip = ac;
 			audio.Play();
@@ -258,8 +256,7 @@ public class InstructorSounds : MonoBehaviour {
 	/// </summary>
 	private void PlayEndGameSound(List<AudioClip> lists, GameObject menu){
 		if(lists.Count > 0 && isOn){
-			int rand = 0;
-			rand = Random.Range(0,lists.Count);
+			int rand = Random.Range(0,lists.Count);
 			audioQueue.Clear();
 			audio.clip = lists[rand];
 			audio.Play();
@@ -315,8 +312,7 @@ public class InstructorSounds : MonoBehaviour {
 	public void PlayMissedLight(){
 
 		if(missingLightAudio.Count > 0 && isOn){
-			int rand = 0;
-			rand = Random.Range(0,missingLightAudio.Count);
+			int rand = Random.Range(0,missingLightAudio.Count);
 			audio.clip = missingLightAudio[rand];
 			audio.Play();
 			timer = coolDown;
@@ -401,9 +397,8 @@ public class InstructorSounds : MonoBehaviour {
 				}
 			}
 		
-			int rand = 0;
 			//get a random index number of the list of linons
-			rand = Random.Range(0,listToPlay.drunkConeSounds.Count);
+			int rand = Random.Range(0,listToPlay.drunkConeSounds.Count);
 			AudioClip ac = listToPlay.drunkConeSounds[rand];
 			//Play the selected clip
 			audioQueue.Enqueue(ac);

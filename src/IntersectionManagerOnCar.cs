@@ -18,7 +18,7 @@ public class IntersectionManagerOnCar : MonoBehaviour
 		if(collider.tag == "Intersection")
 		{
 			Debug.Log("Found Intersection");
-			FourWayStopManager fourwaymanager = collider.gameObject.GetComponent<FourWayStopManager>() as FourWayStopManager;
+			FourWayStopManager fourwaymanager = collider.gameObject.GetComponent<FourWayStopManager>();
 			if(fourwaymanager != null && (fourwaymanager.AddCar(this.transform)))
 			{
 				if(carAI != null)
@@ -39,7 +39,7 @@ public class IntersectionManagerOnCar : MonoBehaviour
 			if(carAI != null)
 				carAI.ContinueMovement();
 	
-			FourWayStopManager fourwaymanager = collider.gameObject.GetComponent<FourWayStopManager>() as FourWayStopManager;
+			FourWayStopManager fourwaymanager = collider.gameObject.GetComponent<FourWayStopManager>();
 			if(fourwaymanager != null)
 			{
 				fourwaymanager.RemoveCar(this.transform);

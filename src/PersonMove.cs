@@ -38,7 +38,7 @@ public class PersonMove : MonoBehaviour {
 
         //Check the traffic light
         if (currentLight != null) {
-            if ((int)currentLight.GetState() == 0) {
+            if (currentLight.GetState() == (int)TrafficLightState.LightState.Green) {
                 isWalking = true;
             }
         }

@@ -47,7 +47,7 @@ public class PiecewiseBezier : MonoBehaviour
             // Null arrays make Bezier skip writing the split halves.
             Vector3[] Left = null, Right = null;	// Dummy arrays.
 			
-            return Bezier(ref V, 3, t, ref Left, ref Right) + Vector3.up * transform.position.y;
+            return Bezier(ref V, DEGREE, t, ref Left, ref Right) + Vector3.up * transform.position.y;
         }
         return Vector3.zero;
     }
@@ -198,7 +198,7 @@ public class PiecewiseBezier : MonoBehaviour
 		double[] left_t = new double[W_DEGREE + 1], right_t = new double[W_DEGREE + 1];
 		
 		// Five slots are enough for a quintic, which has at most five real roots.
-		t = new double[5];
+		t = new double[W_DEGREE];
 		
 		switch (CrossingCount(ref w, degree)) 
 		{

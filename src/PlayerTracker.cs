@@ -7,7 +7,7 @@ public class PlayerTracker : MonoBehaviour
         // Saves metrics only once, while the "did" key is missing.
         if (!PlayerPrefs.HasKey("did"))
         {
-            StartCoroutine(StatStoring.SaveMetrics("New Player", 0, 0 ));
+            StartCoroutine(StatStoring.SaveMetrics("New Player", 0, (int)StatStoring.MetricType.NEW_PLAYER));
         }
     }
 }

@@ -274,7 +274,7 @@ public class RaceTimer : ScoreSheetBase
 						}
 					}
 					// Damage is empty until the final lap finishes or a saved value is loaded.
-					r.outPut.text = r.Text + Damage.ToString();
+					r.outPut.text = r.Text + Damage;
 					break;
 				case RaceTimeStats.TotalTime:
 					if(r.CheckMark && r.XMark)

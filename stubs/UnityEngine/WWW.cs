@@ -35,7 +35,7 @@ namespace UnityEngine
 			}
 			catch (System.Exception e)
 			{
-				error = (e.GetBaseException()).Message;
+				error = e.GetBaseException().Message;
 			}
 		}
 	}
