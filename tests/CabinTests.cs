@@ -37,7 +37,7 @@ public class CabinTests
 	}
 
 	[Fact]
-	public void Job14_Speedometer_NeedleTurnsByFlatSpeedInMph()
+	public void Speedometer_NeedleTurnsByFlatSpeedInMph()
 	{
 		Scene.Fresh();
 		GameObject car = Scene.Make("car", "Player");
@@ -52,7 +52,7 @@ public class CabinTests
 	}
 
 	[Fact]
-	public void Job15_Radio_StationPlaysFadesMeterCallsInstructorThenTurnsOff()
+	public void Radio_StationPlaysFadesMeterCallsInstructorThenTurnsOff()
 	{
 		Scene.Fresh();
 		PauseMenu.IsPaused = false;
@@ -75,7 +75,7 @@ public class CabinTests
 	}
 
 	[Fact]
-	public void Job17_Instructor_ConeLinePlaysThenClipboardSettlesOnIdle()
+	public void Instructor_ConeLinePlaysThenClipboardSettlesOnIdle()
 	{
 		Scene.Fresh();
 		GameObject fade = Scene.Make("fade"), car = Scene.Make("car", "Player"), cone = Scene.Make("cone", "Cone");
@@ -100,7 +100,7 @@ public class CabinTests
 	}
 
 	[Fact]
-	public void Job24_Pause_EscapePausesAndResumeButtonResumes()
+	public void Pause_EscapePausesAndResumeButtonResumes()
 	{
 		Scene.Fresh();
 		GameObject go = Scene.Make("pause"), panel = Scene.Make("panel"), button = Scene.Make("resume", "Untagged", panel);
@@ -116,7 +116,7 @@ public class CabinTests
 	}
 
 	[Fact]
-	public void Job25_Credits_LoadLevelAfterTimeUnlessStopped()
+	public void Credits_LoadLevelAfterTimeUnlessStopped()
 	{
 		EngineLoop.AddLevel("t3Menu");
 		Scene.Fresh("t3Menu");

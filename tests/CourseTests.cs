@@ -47,7 +47,7 @@ public class CourseTests
 	void Pass(GameObject go) => go.SendMessage("OnTriggerEnter", car);
 
 	[Fact]
-	public void Job01_Achievements_CourseAwardsSavedThenRestoredAndPoppedUpInLaterScene()
+	public void Achievements_CourseAwardsSavedThenRestoredAndPoppedUpInLaterScene()
 	{
 		Scene.Fresh(VHI);
 		Ach();
@@ -67,7 +67,7 @@ public class CourseTests
 	}
 
 	[Fact]
-	public void Job02_AchievementPopUp_ShowsAwardsInTurnAndMarksThemShown()
+	public void AchievementPopUp_ShowsAwardsInTurnAndMarksThemShown()
 	{
 		Scene.Fresh(SO);
 		var a = Ach();
@@ -87,7 +87,7 @@ public class CourseTests
 	}
 
 	[Fact]
-	public void Job03_AchievementsPanel_FillsIconsAndLabels_ClickShowsDetails()
+	public void AchievementsPanel_FillsIconsAndLabels_ClickShowsDetails()
 	{
 		Scene.Fresh(VHI);
 		var a = Ach();
@@ -110,7 +110,7 @@ public class CourseTests
 	}
 
 	[Fact]
-	public void Job04_RaceTimer_CheckpointsTimeLapWithDamage_ScoreSheetSceneShowsIt()
+	public void RaceTimer_CheckpointsTimeLapWithDamage_ScoreSheetSceneShowsIt()
 	{
 		Scene.Fresh("t1-race");
 		Ach();
@@ -155,7 +155,7 @@ public class CourseTests
 	}
 
 	[Fact]
-	public void Job05_Laps_LapTextThenScoreSheetSavedTimeAndNextLevel()
+	public void Laps_LapTextThenScoreSheetSavedTimeAndNextLevel()
 	{
 		Scene.Fresh("t1-laps");
 		Ach();
@@ -189,7 +189,7 @@ public class CourseTests
 	}
 
 	[Fact]
-	public void Job06_ScoreSheet_CountsArrowsAndFaults_DoDisplayShowsThem()
+	public void ScoreSheet_CountsArrowsAndFaults_DoDisplayShowsThem()
 	{
 		Scene.Fresh("t1-sheet");
 		var f = Scene.Make("f");
@@ -223,7 +223,7 @@ public class CourseTests
 	}
 
 	[Fact]
-	public void Job13_WarningPopUp_ShowsSpeedingFaultThenHides()
+	public void WarningPopUp_ShowsSpeedingFaultThenHides()
 	{
 		Scene.Fresh("t1-warn");
 		var pop = Scene.Make("pop");
@@ -245,7 +245,7 @@ public class CourseTests
 	}
 
 	[Fact]
-	public void Job22_Fades_HalfFadeEnds_CompletionFadeOutLoadsLevelWhenDark()
+	public void Fades_HalfFadeEnds_CompletionFadeOutLoadsLevelWhenDark()
 	{
 		Scene.Fresh("t1-fade");
 		Ach();

@@ -62,7 +62,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void Job07_Arrows_HitArrowScoredAndMissedArrowsVoiced()
+	public void Arrows_HitArrowScoredAndMissedArrowsVoiced()
 	{
 		Scene.Fresh();
 		On<FadeStage>();
@@ -112,7 +112,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void Job08_Cones_EachConeCountedOnce()
+	public void Cones_EachConeCountedOnce()
 	{
 		Scene.Fresh();
 		On<FadeStage>();
@@ -173,7 +173,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void Job09_LaneSwitch_LitLaneScoredThenConeReloadsKeepingIt()
+	public void LaneSwitch_LitLaneScoredThenConeReloadsKeepingIt()
 	{
 		EngineLoop.AddLevel("Lanes");
 		Scene.Fresh("Lanes");
@@ -223,7 +223,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void Job10_AccidentAvoidance_StartLightsOneLaneAndBoardCounted()
+	public void AccidentAvoidance_StartLightsOneLaneAndBoardCounted()
 	{
 		Scene.Fresh();
 		InstructorSounds i = Scene.Instructor(v => v.CardBoardHit.Add(Scene.Clip("board")));
@@ -263,7 +263,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void Job11_SignSwitch_MissOnlyWhenShownSideNotTaken()
+	public void SignSwitch_MissOnlyWhenShownSideNotTaken()
 	{
 		Scene.Fresh();
 		UILabel l = Sheet(ScoreSheet.ScoreSheetStats.SignSwitchMisses);
@@ -284,7 +284,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void Job12_SpeedChecks_TooFastWarnedAndSlowDownAtNewLimit()
+	public void SpeedChecks_TooFastWarnedAndSlowDownAtNewLimit()
 	{
 		Scene.Fresh();
 		PopUpWrongMessage w = Warn();
@@ -322,7 +322,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void Job16_StopSign_RunningItFailsTheCourse()
+	public void StopSign_RunningItFailsTheCourse()
 	{
 		Scene.Fresh();
 		UILabel l = Sheet(ScoreSheet.ScoreSheetStats.TrafficViolations);
@@ -345,7 +345,7 @@ public class DrivingTests
 	}
 
 	[Fact]
-	public void Job20_Failing_OutOfBoundsShowsFailMenuAndFreezes()
+	public void Failing_OutOfBoundsShowsFailMenuAndFreezes()
 	{
 		Scene.Fresh();
 		InstructorSounds i = Scene.Instructor(v => v.outOfBoundsSounds.Add(Scene.Clip("out")));

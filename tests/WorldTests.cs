@@ -43,7 +43,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job18_Traffic_CarWaitsAtRedLightThenDrivesOnGreen()
+	public void Traffic_CarWaitsAtRedLightThenDrivesOnGreen()
 	{
 		Scene.Fresh();
 		TrafficLight light = Light(TrafficLightState.LightState.Red);
@@ -59,7 +59,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job19_Pedestrians_PersonWaitsAtCornerUntilGreenThenCrosses()
+	public void Pedestrians_PersonWaitsAtCornerUntilGreenThenCrosses()
 	{
 		Scene.Fresh();
 		TrafficLight light = Light(TrafficLightState.LightState.Red);
@@ -81,7 +81,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job21_Scenery_HeadlightsToggleOnLAndRainEndsForPlayer()
+	public void Scenery_HeadlightsToggleOnLAndRainEndsForPlayer()
 	{
 		Scene.Fresh();
 		GameObject car = Scene.Make("car", "Player"), r1 = Scene.Make("r"), r2 = Scene.Make("r"), r3 = Scene.Make("r"), end = Scene.Make("end");
@@ -101,7 +101,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job23_MenuButtons_ButtonDisablesMenuCollidersAndBackRestores()
+	public void MenuButtons_ButtonDisablesMenuCollidersAndBackRestores()
 	{
 		Scene.Fresh();
 		GameObject menu = Scene.Make("menu"), other = Scene.Make("other"), go = Scene.Make("go"), back = Scene.Make("back");
@@ -117,7 +117,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job26_TimeAndVersion_SavesLabelVersionAndFreezesThenRestoresTime()
+	public void TimeAndVersion_SavesLabelVersionAndFreezesThenRestoresTime()
 	{
 		Scene.Fresh();
 		GameObject v = Scene.Make("v"), stop = Scene.Make("stop"), reset = Scene.Make("reset");
@@ -135,7 +135,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job27_CarSetup_AppliesSettingsToCarAndStopsItsSounds()
+	public void CarSetup_AppliesSettingsToCarAndStopsItsSounds()
 	{
 		Scene.Fresh();
 		GameObject car = Scene.Make("car", "Player"), body = Scene.Make("body", "Untagged", car), fail = Scene.Make("fail"), setup = Scene.Make("setup");
@@ -194,7 +194,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job28_Metrics_NewPlayerReportedAndDeviceIdStored()
+	public void Metrics_NewPlayerReportedAndDeviceIdStored()
 	{
 		Scene.Fresh();
 		WithServer(true, () =>
@@ -309,7 +309,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job18_Traffic_CarDrivesTwoLaneLoopInTurn_CarDestroyRespawnsOnGivenLane()
+	public void Traffic_CarDrivesTwoLaneLoopInTurn_CarDestroyRespawnsOnGivenLane()
 	{
 		Scene.Fresh();
 		BezierNode a = Lane(), b = Scene.Make("b").Add<BezierNode>(n => n.desiredCarSpeedMPH = 22.37f);
@@ -338,7 +338,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job21_Scenery_SnowEndsRockSlideRemovedAnimationPlaysOnceSoundOnEachEnable()
+	public void Scenery_SnowEndsRockSlideRemovedAnimationPlaysOnceSoundOnEachEnable()
 	{
 		Scene.Fresh();
 		GameObject car = Scene.Make("car", "Player"), s1 = Scene.Make("s"), s2 = Scene.Make("s"), s3 = Scene.Make("s"), snow = Scene.Make("snow"),
@@ -367,7 +367,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job23_MenuButtons_HelpHintMusicOffObjectsFadeScrollExitAndNo()
+	public void MenuButtons_HelpHintMusicOffObjectsFadeScrollExitAndNo()
 	{
 		Scene.Fresh();
 		PlayerPrefs.SetInt("MusicStatus", 0);
@@ -397,7 +397,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job26_TimeHelpers_WholeSecondsSinceStart_CompletionFreezesTime()
+	public void TimeHelpers_WholeSecondsSinceStart_CompletionFreezesTime()
 	{
 		Scene.Fresh();
 		EngineLoop.Run(1.5f, 0.5f);
